@@ -89,6 +89,8 @@ public class RewardedVideoController : MonoBehaviour
         // still paired with the removals in OnDisable.
         CheckForVideoAds();
         InitAudioSource();
+        if (clearPrefsOnStart)
+            PlayerPrefs.DeleteAll();
         InitLockItems();
 
         // The label is set once here, so later changes to videoRewardAmount will not show in it.
