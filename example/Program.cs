@@ -9,9 +9,10 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     line = line.Trim();
+    Action tap;
     float seconds;
-    if (scene.Buttons.ContainsKey(line))
-        scene.Buttons[line]();
+    if (scene.Buttons.TryGetValue(line, out tap))
+        tap();
     else if (line.StartsWith("wait ") && float.TryParse(line.Substring(5), System.Globalization.CultureInfo.InvariantCulture, out seconds))
         scene.Wait(seconds);
     else

@@ -107,7 +107,8 @@ public class Scene
     // Runs frames of 1/30 s for the given seconds, sending Update to every active object.
     public void Wait(float seconds)
     {
-        for (int frame = 0; frame < Math.Round(seconds * 30); frame++)
+        int frames = (int)Math.Round(seconds * 30);
+        for (int frame = 0; frame < frames; frame++)
         {
             Time.deltaTime = Time.timeScale / 30f;
             Send("Update");
