@@ -42,13 +42,13 @@ public class Scene
         Game.scanButton = Make("ScanButton", true);
         Game.resultContainer = Make("ResultScreen", false);
         Game.results = new GameObject[0];
-        Game.MasItems01 = Results(1);
-        Game.MasItems02 = Results(2);
-        Game.MasItems03 = Results(3);
-        Game.MasItems04 = Results(4);
-        Game.MasItems05 = Results(5);
-        Game.MasItems06 = Results(6);
-        Game.MasItems07 = Results(7);
+        Game.MasItems01 = Three("Result1");
+        Game.MasItems02 = Three("Result2");
+        Game.MasItems03 = Three("Result3");
+        Game.MasItems04 = Three("Result4");
+        Game.MasItems05 = Three("Result5");
+        Game.MasItems06 = Three("Result6");
+        Game.MasItems07 = Three("Result7");
 
         SimpleLock = Add<LockItem>("SimpleLock");
         ShopLock = Add<LockItem>("ShopLock");
@@ -122,7 +122,7 @@ public class Scene
 
     void Send(string message)
     {
-        foreach (GameObject o in Objects.ToArray())
+        foreach (GameObject o in Objects)
             o.SendMessage(message);
     }
 
@@ -141,12 +141,13 @@ public class Scene
 
     LevelItem Category(int number)
     {
-        GameObject[] items = Enumerable.Range(1, 3).Select(i => Make("Item" + number + "-" + i, false)).ToArray();
+        GameObject[] items = Three("Item" + number);
         return new LevelItem { parentContainer = Make("Category" + number, false), childrenItems = items };
     }
 
-    GameObject[] Results(int set)
+    // Three inactive objects named prefix-1 .. prefix-3, as a scene's array of items or results.
+    GameObject[] Three(string prefix)
     {
-        return Enumerable.Range(1, 3).Select(i => Make("Result" + set + "-" + i, false)).ToArray();
+        return Enumerable.Range(1, 3).Select(i => Make(prefix + "-" + i, false)).ToArray();
     }
 }
