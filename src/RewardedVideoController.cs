@@ -304,12 +304,11 @@ public class RewardedVideoController : MonoBehaviour
 
     public static string SecondsToTime(float seconds)
     {
-        // The fraction is cut off first, e.g. 125.7 becomes 125, which gives "2:05". intSecondPart
-        // holds the whole minutes.
-        int intPart = (int)seconds % 60;
-        int intSecondPart = ((int)seconds / 60);
+        // The fraction is cut off first, e.g. 125.7 becomes 125, which gives "2:05".
+        int secondsPart = (int)seconds % 60;
+        int minutesPart = (int)seconds / 60;
 
-        return string.Format("{0:0}:{1:00}", intSecondPart, intPart);
+        return string.Format("{0:0}:{1:00}", minutesPart, secondsPart);
     }
 
     #region Shop
