@@ -40,8 +40,8 @@ public class GGGame : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        // The scan lasts two plays of the looping sound minus 0.2 s, e.g. a 1.5 s clip gives 2.8
-        // s.
+        // The scan lasts two plays of the looping sound minus 0.2 s, e.g. a 1.5 s clip gives
+        // 2.8 s.
         startCameraTimer = scanSound.length * 2 - 0.2f;
         // The screen stays on while the camera is running.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
